@@ -1,0 +1,163 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TimeCont : MonoBehaviour
+{
+	public int[] diff;
+	public int diffInSeconds;
+
+	[NonSerialized]
+	public static TimeCont use;
+
+	public int[] oldTime;
+
+	public int[] time;
+
+	public float timer;
+
+	public virtual void Awake()
+	{
+		use = this;
+		// Fills time with the current wall-clock date before the saved one is read, so DateDiff
+		// compares now against the last save.
+		LoadDate(time);
+		LoadSaveDate();
+	}
+
+	public virtual void LoadDate(int[] v)
+	{
+		DateTime dateTime = DateTime.Now;
+		v[0] = dateTime.Year;
+		v[1] = dateTime.DayOfYear;
+		v[2] = dateTime.Hour;
+		v[3] = dateTime.Minute;
+		v[4] = dateTime.Second;
+	}
+
+	public virtual void Update()
+	{
+		timer += Time.deltaTime;
+		if (!(timer < (float)1))
+		{
+			timer = (float)0;
+			time[4] += 1;
+			if (time[4] >= 60)
+			{
+				time[4] = 0;
+				time[3] += 1;
+				if (time[3] >= 60)
+				{
+					time[3] = 0;
+					time[2] += 1;
+					if (time[2] >= 24)
+					{
+						time[2] = 0;
+						time[1] += 1;
+						// Year rollover uses day index 365 or 366 from the year modulo 4, not a
+						// calendar leap-year rule.
+						if (time[1] >= 365 && time[0] % 4 == 0 || time[1] >= 366 && time[0] % 4 == 1)
+						{
+							time[1] = 0;
+							time[0] += 1;
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public virtual void LoadSaveDate()
+	{
+		oldTime = new int[5];
+		string[] array = PlayerPrefs.GetString("date").Split(';');
+		int num = 0;
+		// Parses only when the split yields exactly six pieces, five numbers plus the empty tail
+		// left by the trailing ";" in SaveDate; a missing or malformed save leaves oldTime all
+		// zero and skips DateDiff.
+		while (num < oldTime.Length && (array.Length - 1) == oldTime.Length)
+		{
+			oldTime[num] = Convert.ToInt32(array[num]);
+			num++;
+		}
+		if (array.Length - 1 == oldTime.Length)
+		{
+			DateDiff();
+		}
+	}
+
+	public virtual void SaveDate()
+	{
+		string text = null;
+		int i = 0;
+		int[] array = time;
+		for (int length = array.Length; i < length; i++)
+		{
+			// Each value is followed by ";", e.g. "2024;100;13;5;9;", which is why loading expects
+			// one extra empty piece.
+			text = text + array[i] + ";";
+		}
+		PlayerPrefs.SetString("date", text);
+	}
+
+	/// <summary>
+	/// Subtracts oldTime from time field by field with borrowing, e.g. seconds 5 minus 50 gives 15
+	/// and borrows a minute. A negative total is clamped to zero.
+	/// </summary>
+	public virtual void DateDiff()
+	{
+		diff = new int[5];
+		int num = 0;
+		while (num < time.Length)
+		{
+			diff[num] = time[num];
+			num++;
+		}
+		diff[4] -= oldTime[4];
+		if (diff[4] < 0)
+		{
+			diff[4] += 60;
+			diff[3]--;
+		}
+		diff[3] -= oldTime[3];
+		if (diff[3] < 0)
+		{
+			diff[3] += 60;
+			diff[2]--;
+		}
+		diff[2] -= oldTime[2];
+		if (diff[2] < 0)
+		{
+			diff[2] += 24;
+			diff[1]--;
+		}
+		diff[1] -= oldTime[1];
+		if (diff[1] < 0)
+		{
+			if (diff[0] % 4 == 0)
+			{
+				diff[1] += 365;
+			}
+			else
+			{
+				diff[1] += 366;
+			}
+			diff[0]--;
+		}
+		diff[0] -= oldTime[0];
+		// Years are weighted as 365 or 366 days depending on diff[0] modulo 4.
+		diffInSeconds = diff[4] + diff[3] * 60 + diff[2] * 3600 + diff[1] * 86400;
+		if (diff[0] % 4 == 0)
+		{
+			diffInSeconds += diff[0] * 31536000;
+		}
+		else
+		{
+			diffInSeconds += diff[0] * 31622400;
+		}
+		if (diffInSeconds < 0)
+		{
+			diffInSeconds = 0;
+		}
+	}
+}
