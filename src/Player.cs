@@ -1,6 +1,41 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
+public class PlayerSetting
+{
+	public Vector3 staticPos;
+	public float minDist;
+	public GameObject spriteGroup;
+	public AnimationClip[] anim;
+	public float coofGShift;
+	public Vector2 guiCurrect;
+	public bool once;
+}
+
+[System.Serializable]
+public class PlayerState
+{
+	public double current;
+	public float coof;
+	public float speedCoof;
+	public int limitDays;
+	public Texture tex;
+	public int nameNum;
+	public string about;
+	double limit;
+	
+	public void SetLimit(double v)
+	{
+		limit = v;
+	}
+	
+	public double GetLimit()
+	{
+		return limit;
+	}
+}
+
 [System.Serializable] 
 public class Player : MonoBehaviour
 {
@@ -572,7 +607,7 @@ public class Player : MonoBehaviour
 				if(Controller.data.pillow != 0)
 					states[2].coof *= -Controller.pillowCoof[Controller.data.pillow-1];
 				
-				Controller.SetAction((Action)Controller.bedObject.co.actions[1]);
+				Controller.SetAction((Action)Controller.bedObject.ClickTarget.actions[1]);
 				cAction2 = 3;
 			}
 			else
