@@ -49,5 +49,23 @@ public static class Play
 		return output.ToString();
 	}
 
+	/// <summary>Opens the sub-list of a menu entry: its "&gt;" button is drawn just before it.</summary>
+	public static void Open(string entry)
+	{
+		Do("show");
+		int i = GUI.Shown.FindIndex(c => c.kind.EndsWith("button") && c.text == entry);
+		Xunit.Assert.True(i > 0, "no entry " + entry);
+		Do("press #" + (i - 1), "wait 0.3");
+	}
+
+	public static string Date(DateTime t) => t.Year + ";" + t.DayOfYear + ";" + t.Hour + ";" + t.Minute + ";" + t.Second + ";";
+
+	/// <summary>Moves the saved date back, as if the player had been away that long.</summary>
+	public static void Away(TimeSpan away)
+	{
+		PlayerPrefs.SetString("date", Date(DateTime.Now - away));
+		Restart();
+	}
+
 	public static string Screen() => string.Join("\n", GUI.Shown.Select(c => c.kind + " " + c.text));
 }
