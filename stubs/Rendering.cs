@@ -86,7 +86,7 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		/// <summary>The camera tagged MainCamera.</summary>
 		public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
-		static float Scale => Screen.height / 10f;
+		static float Scale => Screen.width / 10f;
 		/// <summary>A plain linear mapping around the camera, so that world GUI lands on the screen.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
