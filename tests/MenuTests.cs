@@ -150,6 +150,28 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void DonateRewardsByNumber()
+	{
+		Play.NewGame();
+		Cont.use.Donate(2, false);
+		Cont.use.Donate(3, false);
+		Assert.Equal(13, Play.Data.nootrop);
+		Assert.Equal("The nootropics are yours.", Cont.use.helpText[1]);
+		Cont.use.Donate(4, false);
+		Cont.use.Donate(10, false);
+		Cont.use.Donate(11, false);
+		Play.Do("wait 5");
+		Assert.Equal(22000, Play.Data.money);
+		Assert.Equal("The money is in your account.", Cont.use.helpText[1]);
+		Cont.use.Donate(6, false);
+		Assert.True(Play.Data.cat && Cont.use.catObject.gameObject.activeSelf);
+		Assert.Equal("Kitty", Play.Data.catName);
+		Cont.use.Donate(9, false);
+		Play.Do("wait 1");
+		Assert.Equal(22010, Play.Data.money);
+	}
+
+	[Fact]
 	public void RemindersComeBeforeANeedRunsOutAndForDeliveriesBeforeThat()
 	{
 		Play.NewGame();

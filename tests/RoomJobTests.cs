@@ -24,8 +24,10 @@ public class RoomJobTests
 		Assert.Equal(new[] { idle[0] * 5, idle[1] * 5, idle[2] * 5 }, Rates());
 		Assert.Equal(2, Play.Data.money);
 		Assert.Equal("Work", GUIText("action"));
+		Play.Do("press X1", "wait 0.3");
+		Assert.Equal("Speed-up", Cont.use.helpText[0]);
 		Play.Data.speedTime = 100;
-		Play.Do("wait 31");
+		Play.Do("press Back", "wait 31");
 		Assert.Equal(4, Play.Data.money);
 		Play.Do("click Computer", "wait 0.3");
 		Play.Open("Internet");
