@@ -26,6 +26,17 @@ public static class Room
 		return g;
 	}
 
+	/// <summary>A ClickObject without a menu: a tap walks the player to target, and on arrival its object answers.</summary>
+	static ClickObject WalkTo(GameObject g, Cont cont, Vector3 target)
+	{
+		var co = g.AddComponent<ClickObject>();
+		co.objName = "";
+		co.customTarget = target;
+		co.Controller = cont;
+		co.actions = new MainActions[0];
+		return co;
+	}
+
 	static Material Mat(string name) => new Material(name);
 	static AnimationClip[] Clips(params string[] names) => names.Select(n => new AnimationClip(n)).ToArray();
 
@@ -197,11 +208,7 @@ public static class Room
 
 		// The window, its curtain and the clouds outside.
 		var window = Clickable("Window", room, 0, 2, -2);
-		var windowCo = window.AddComponent<ClickObject>();
-		windowCo.objName = "";
-		windowCo.customTarget = new Vector3(0, 0, -3);
-		windowCo.Controller = cont;
-		windowCo.actions = new MainActions[0];
+		var windowCo = WalkTo(window, cont, new Vector3(0, 0, -3));
 		var curtains = window.AddComponent<window>();
 		curtains.curtain = Obj("Curtain", window.transform, 0, 2, -2.1f).transform;
 		curtains.closeWindowColor = new Color(0.3f, 0.3f, 0.35f);
@@ -212,22 +219,14 @@ public static class Room
 
 		// The room lamp on the ceiling.
 		var lamp = Clickable("Room lamp switch", room, -1, 1.5f, -2);
-		var lampCo = lamp.AddComponent<ClickObject>();
-		lampCo.objName = "";
-		lampCo.customTarget = new Vector3(-1, 0, -3);
-		lampCo.Controller = cont;
-		lampCo.actions = new MainActions[0];
+		WalkTo(lamp, cont, new Vector3(-1, 0, -3));
 		var lTurn = lamp.AddComponent<lampTurn>();
 		lTurn.lightObj = Obj("Room lamp light", room, 0, 3, -4);
 		lTurn.lampMesh = Obj("Room lamp glow", room, 0, 3, -4);
 
 		// The door: a tap walks the player there and opens it.
 		var doorObj = Clickable("Door", room, 4.5f, 1.5f, -6);
-		var doorCo = doorObj.AddComponent<ClickObject>();
-		doorCo.objName = "";
-		doorCo.customTarget = new Vector3(4, 0, -6);
-		doorCo.Controller = cont;
-		doorCo.actions = new MainActions[0];
+		WalkTo(doorObj, cont, new Vector3(4, 0, -6));
 		doorObj.AddComponent<Animation>();
 		var door = doorObj.AddComponent<Door>();
 
@@ -399,7 +398,7 @@ public static class Room
 			Ev<MainEvent>(314, 315, Ans(308, "TutorialEnd")),
 		};
 		var about = Ev<MainEvent>(328, 0, close);
-		about.text = "Your Life{0}v. {1}";
+		about.text = "Life simulator{0}v. {1}";
 		var actionEvents = new[]
 		{
 			Ev<MainEvent>(0, 0, Ans(306, "EatYes"), close),

@@ -52,7 +52,7 @@ public class MenuTests
 		Assert.StartsWith("Name: Alex\nLifetime: ", Cont.use.helpText[1]);
 		Play.Do("press Back", "wait 0.5", "press Back", "wait 0.5");
 		Menu("About", "About");
-		Assert.Equal("Your Life\nv. 1.0", Cont.use.helpText[1]);
+		Assert.Equal("Life simulator\nv. 1.0", Cont.use.helpText[1]);
 		Assert.DoesNotContain("Debug", Play.Screen());
 		var console = Console.Out;
 		var printed = new StringWriter();
