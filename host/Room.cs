@@ -403,7 +403,7 @@ public static class Room
 		{
 			Ev<MainEvent>(0, 0, Ans(306, "EatYes"), close),
 			about,
-			Ev<MainEvent>(232, 231, close),
+			Ev<MainEvent>(364, 365, Ans(308, "ResetText")),
 			Ev<MainEvent>(177, 316, Ans(317, "Coffee"), Ans(181, "EventStart", 4), close),
 			Ev<MainEvent>(181, 318, Ans(0, "BuyProduct", 0), Ans(0, "BuyProduct", 1), Ans(0, "UseNootrop"), close),
 			Ev<MainEvent>(319, 320, Ans(0, "ShowAd", 9), Ans(0, "BuyProduct", 2), Ans(0, "BuyProduct", 3), Ans(0, "BuyProduct", 4), close),
@@ -426,7 +426,9 @@ public static class Room
 		language.submenu = new Action[0];
 		var more = Act<MenuAction2>(287);
 		more.nextSelect = 2;
-		more.submenu = new[] { Act<Action>(288, "ActivePush"), Act<Action>(0, "ChangeGraphics"), Act<Action>(0, "ChangeOrientation", null, 1) };
+		var selectName = Act<Action>(280, "SelectName");
+		selectName.eventsNum = 2;
+		more.submenu = new[] { Act<Action>(288, "ActivePush"), Act<Action>(0, "ChangeGraphics"), Act<Action>(0, "ChangeOrientation", null, 1), selectName };
 		var autoMode = Act<MenuAction2>(285, "AutoMode");
 		autoMode.aboutNum = 286;
 		var settings = Act<MenuAction>(281);

@@ -45,11 +45,13 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void StatisticsAboutTheLinksANewGameAndQuit()
+	public void RenameStatisticsAboutTheLinksANewGameAndQuit()
 	{
 		Play.NewGame();
-		Menu("Statistics");
-		Assert.StartsWith("Name: Alex\nLifetime: ", Cont.use.helpText[1]);
+		Menu("Settings", "More", "Name");
+		Assert.Contains("field Alex", Play.Screen());
+		Play.Do("type Maria", "press OK", "wait 0.5", "press Back", "wait 0.5", "press Back", "wait 0.5", "press Statistics", "wait 0.5");
+		Assert.StartsWith("Name: Maria\nLifetime: ", Cont.use.helpText[1]);
 		Play.Do("press Back", "wait 0.5", "press Back", "wait 0.5");
 		Menu("About", "About");
 		Assert.Equal("Life simulator\nv. 1.0", Cont.use.helpText[1]);
