@@ -57,14 +57,15 @@ public static class Program
 				break;
 			case "click":
 				{
-					string name = w.Length >= 5 ? string.Join(" ", w.Skip(1).Take(w.Length - 4)) : rest;
+					bool at3 = w.Length >= 5 && w.Skip(w.Length - 3).All(x => float.TryParse(x, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
+					string name = at3 ? string.Join(" ", w.Skip(1).Take(w.Length - 4)) : rest;
 					GameObject g = GameObject.Find(name);
 					if (g == null)
 					{
 						output.WriteLine("no object " + name);
 						return;
 					}
-					Vector3 at = w.Length >= 5 ? new Vector3(F(w[^3]), F(w[^2]), F(w[^1])) : g.transform.position;
+					Vector3 at = at3 ? new Vector3(F(w[^3]), F(w[^2]), F(w[^1])) : g.transform.position;
 					Engine.Tap(g, at);
 					Flush();
 					break;

@@ -38,6 +38,7 @@ public class MenuTests
 		// The choice saves (an idle player in auto mode is stored at rest) and reloads the room in it.
 		Play.Do("press Русский", "wait 0.5", "show");
 		Assert.Equal("Русский", Localization.use.saveName);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(Localization)));
 		Assert.Contains("button Меню", Play.Screen());
 		Assert.True(Play.Data.action == 2 || Play.Data.action == 3);
 		Play.Do("quit");
