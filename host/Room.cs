@@ -18,11 +18,19 @@ public static class Room
 		return g;
 	}
 
-	static GameObject Clickable(string name, Transform parent, float x, float y, float z)
+	/// <summary>An object with a collider, so that taps reach its OnMouseDown.</summary>
+	static GameObject Tappable(string name, Transform parent, float x, float y, float z)
 	{
 		var g = Obj(name, parent, x, y, z);
-		g.tag = "Click";
 		g.AddComponent<Collider>();
+		return g;
+	}
+
+	/// <summary>A tappable object tagged Click, for a ClickObject: the tap's ray sends it "Click".</summary>
+	static GameObject Clickable(string name, Transform parent, float x, float y, float z)
+	{
+		var g = Tappable(name, parent, x, y, z);
+		g.tag = "Click";
 		return g;
 	}
 
@@ -233,7 +241,7 @@ public static class Room
 		var posters = new Poster[3];
 		for (int i = 0; i < posters.Length; i++)
 		{
-			var p = Clickable("Poster " + (i + 1), room, -2 + i * 2, 2.5f, -2);
+			var p = Tappable("Poster " + (i + 1), room, -2 + i * 2, 2.5f, -2);
 			p.AddComponent<MeshRenderer>();
 			posters[i] = p.AddComponent<Poster>();
 		}
@@ -242,15 +250,15 @@ public static class Room
 		var eatObj = new GameObject[5];
 		for (int i = 0; i < eatObj.Length; i++)
 		{
-			eatObj[i] = Clickable("Meal " + (i + 1), room, -2.6f, 1.1f, -5.3f);
+			eatObj[i] = Tappable("Meal " + (i + 1), room, -2.6f, 1.1f, -5.3f);
 			eatObj[i].AddComponent<SpriteRenderer>().sprite = new Sprite("meal" + (i + 1));
 			eatObj[i].AddComponent<FoodInteraction>();
 			eatObj[i].SetActive(false);
 		}
-		var bag = Clickable("Food bag", room, 4, 0.2f, -5.5f);
+		var bag = Tappable("Food bag", room, 4, 0.2f, -5.5f);
 		bag.AddComponent<FoodInteraction>();
 		bag.SetActive(false);
-		var coffee = Clickable("Coffee cup", room, -2.4f, 1.1f, -5.6f);
+		var coffee = Tappable("Coffee cup", room, -2.4f, 1.1f, -5.6f);
 		coffee.AddComponent<FoodInteraction>().coffee = true;
 
 		// Pillows: the one in use, the spare ones, the one in the player's arms.
@@ -329,11 +337,11 @@ public static class Room
 		cameraCont.layers = new LayerMask[] { 1, 2 };
 
 		// Room details.
-		var info = Clickable("Calendar", room, 2, 2.2f, -2);
+		var info = Tappable("Calendar", room, 2, 2.2f, -2);
 		var clickInfo = info.AddComponent<ClickInfo>();
 		clickInfo.title = "Calendar";
 		clickInfo.text = "A day goes by whether you look at it or not.";
-		var hanging = Clickable("Hanging lamp", room, 1, 3, -4);
+		var hanging = Tappable("Hanging lamp", room, 1, 3, -4);
 		hanging.AddComponent<AnimLamp>().anim = hanging.AddComponent<Animation>();
 		var tv = Obj("TV", room, -1, 1.5f, -2);
 		tv.AddComponent<MeshRenderer>();
