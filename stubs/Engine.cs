@@ -29,7 +29,6 @@ namespace UnityEngine
 			objects.Clear(); components.Clear(); coroutines.Clear(); toDestroy.Clear(); Errors.Clear();
 			building = loadRequested = Quitted = false;
 			Time.time = Time.timeSinceLevelLoad = 0;
-			Time.frameCount = 0;
 			Input.Reset();
 			GUI.Reset();
 			PlayerPrefs.Reload();
@@ -110,7 +109,6 @@ namespace UnityEngine
 		/// <summary>One frame: Start before a behaviour's first Update, Update, coroutines, OnGUI, then the end of the frame.</summary>
 		public static void Frame()
 		{
-			Time.frameCount++;
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			GameObject down = Input.NextFrame();
@@ -255,6 +253,5 @@ namespace UnityEngine
 		public static float time;
 		public static float timeScale = 1;
 		public static float timeSinceLevelLoad;
-		public static int frameCount;
 	}
 }

@@ -76,7 +76,6 @@ namespace UnityEngine
 		public static bool Button(Rect r, Texture t) => Button(t == null ? "" : t.name);
 		public static void Label(Rect r, string text) { frame.Add(("label", text ?? "")); }
 		public static void Label(Rect r, string text, GUIStyle style) { Label(r, text); }
-		public static void Box(Rect r, string text) { frame.Add(("box", text ?? "")); }
 		public static void DrawTexture(Rect r, Texture t) { frame.Add(("image", t == null ? "" : t.name)); }
 		public static void DrawTextureWithTexCoords(Rect r, Texture t, Rect coords) { DrawTexture(r, t); }
 		public static string TextField(Rect r, string text)

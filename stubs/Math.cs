@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
@@ -56,7 +55,6 @@ namespace UnityEngine
 	{
 		public Vector3 eulerAngles;
 		public static Quaternion Euler(Vector3 e) => new Quaternion { eulerAngles = e };
-		public static Quaternion identity => new Quaternion();
 		public static Quaternion LookRotation(Vector3 forward)
 		{
 			float yaw = (float)(Math.Atan2(forward.x, forward.z) * 180 / Math.PI);
@@ -72,7 +70,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
 		public static Color green => new Color(0, 1, 0);
 		public static Color yellow => new Color(1, 0.92f, 0.016f);
@@ -119,7 +116,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Abs(float v) => Math.Abs(v);
-		public static int Abs(int v) => Math.Abs(v);
 		public static float Round(float v) => (float)Math.Round(v, MidpointRounding.ToEven);
 		public static float Floor(float v) => (float)Math.Floor(v);
 		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;

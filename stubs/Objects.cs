@@ -203,7 +203,6 @@ namespace UnityEngine
 				Engine.Refresh(gameObject);
 			}
 		}
-		public bool isActiveAndEnabled => enabledFlag && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour

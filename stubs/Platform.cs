@@ -141,7 +141,6 @@ namespace UnityEngine
 		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals };
 		public static string ToJson(object o) => JsonSerializer.Serialize(o, o.GetType(), options);
 		public static object FromJson(string json, Type type) => JsonSerializer.Deserialize(json, type, options);
-		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
 	}
 
 	public static class Debug

@@ -34,7 +34,6 @@ namespace UnityEngine.Purchasing
 	public class ProductCollection
 	{
 		internal readonly List<Product> list = new List<Product>();
-		public Product[] all => list.ToArray();
 		public Product WithID(string id) => list.FirstOrDefault(p => p.definition.id == id);
 	}
 

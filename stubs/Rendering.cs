@@ -7,22 +7,18 @@ namespace UnityEngine
 	/// <summary>Art is blank: a texture is only its name.</summary>
 	public class Texture : Object
 	{
-		public Texture() { }
 		public Texture(string name) { this.name = name; }
 	}
 	public class Sprite : Object
 	{
-		public Sprite() { }
 		public Sprite(string name) { this.name = name; }
 	}
 	public class Font : Object
 	{
-		public Font() { }
 		public Font(string name) { this.name = name; }
 	}
 	public class AnimationClip : Object
 	{
-		public AnimationClip() { }
 		public AnimationClip(string name) { this.name = name; }
 	}
 
@@ -30,11 +26,9 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public Vector2 mainTextureOffset;
-		public Material() { }
 		public Material(string name) { this.name = name; }
 		public void SetTexture(string property, Texture t) { textures[property] = t; }
-		public Texture GetTexture(string property) => textures.TryGetValue(property, out Texture t) ? t : null;
-		public Texture mainTexture => GetTexture("_MainTex");
+		public Texture mainTexture => textures.TryGetValue("_MainTex", out Texture t) ? t : null;
 	}
 
 	public class Renderer : Component
@@ -73,7 +67,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public string playing = "";
 		public AnimationState this[string clip] => states.TryGetValue(clip, out AnimationState s) ? s : states[clip] = new AnimationState();
-		public bool isPlaying => playing != "";
 		public bool Play(string clip) { playing = clip; return true; }
 		public void CrossFade(string clip, float fade) { playing = clip; }
 		public void Stop() { playing = ""; }

@@ -71,7 +71,7 @@ public class MenuTests
 		Play.Do("type Bo", "press OK", "press Next", "press OK", "wait 1");
 		Menu("Quit");
 		Assert.True(Engine.Quitted);
-		Assert.Equal("Bo", JsonUtility.FromJson<GameData>(PlayerPrefs.GetString("pl")).name);
+		Assert.Equal("Bo", ((GameData)JsonUtility.FromJson(PlayerPrefs.GetString("pl"), typeof(GameData))).name);
 	}
 
 	[Fact]

@@ -30,7 +30,7 @@ public class StartTests
 		Play.Do("click Computer", "wait 2", "press Work", "wait 1", "quit");
 		Assert.True(Engine.Quitted);
 		Assert.True(PlayerPrefs.HasKey("date") && PlayerPrefs.HasKey("assembly-info"));
-		var saved = JsonUtility.FromJson<GameData>(PlayerPrefs.GetString("pl"));
+		var saved = ((GameData)JsonUtility.FromJson(PlayerPrefs.GetString("pl"), typeof(GameData)));
 		Assert.Equal(1, saved.action);
 		Play.Away(TimeSpan.FromHours(1));
 		Play.Do("wait 0.1");
@@ -41,7 +41,7 @@ public class StartTests
 		Assert.InRange(Play.Data.allTime - saved.allTime, 3600, 3606);
 		Assert.Equal(0, Play.Data.giftNum);
 		Play.Do("click Floor 1 0 -5", "wait 1", "pause");
-		int money = JsonUtility.FromJson<GameData>(PlayerPrefs.GetString("pl")).money;
+		int money = ((GameData)JsonUtility.FromJson(PlayerPrefs.GetString("pl"), typeof(GameData))).money;
 		Play.Away(TimeSpan.FromDays(1));
 		Play.Do("wait 2");
 		Assert.Equal(1, Play.Data.giftNum);
