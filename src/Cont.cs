@@ -449,7 +449,7 @@ public class Cont : MonoBehaviour {
 			door.transform.localPosition = v;
 		}
 		// When the loan timer runs out Loan() runs once; loanEnd blocks repeats until the door
-		// settles the loan.
+		// settles the loan, or until it is lost.
 		if (data.loan.num != 0)
 			if (data.loan.timer > 0)
 				data.loan.timer -= Time.deltaTime;
@@ -790,6 +790,7 @@ public class Cont : MonoBehaviour {
 					else
 						helpText[1] += "\n" + Localization.GetText(78);
 					data.loan.num = 0;
+					loanEnd = false;
 				}
 			}
 			if (data.loan.num != 0)

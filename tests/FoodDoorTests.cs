@@ -142,6 +142,12 @@ public class FoodDoorTests
 		Play.Do("wait 1.5");
 		Assert.Equal("The neighbour did not pay you back.\nYou will not see that money again.", Cont.use.helpText[1]);
 		Assert.Equal(0, Play.Data.loan.num);
+		// A later loan waits for its own timer: opening the door before then pays nothing.
+		Play.Data.loan.num = 1;
+		Play.Data.loan.timer = 1000;
+		Play.Do("press Back", "wait 0.3", "click Floor 0 0 -5", "wait 2", "click Door", "wait 5");
+		Assert.Equal(1, Play.Data.loan.num);
+		Assert.Equal(120, Play.Data.money);
 	}
 
 	[Fact]
