@@ -67,6 +67,8 @@ public static class Room
 		var e = Ev<MainEventWithConditions>(nameNum, textNum, answers);
 		e.door = door;
 		e.previousEventCheck = new Vector3[0];
+		// No event in a new player's first ten minutes, so that the tutorial runs to its end.
+		e.minAllTime = 600;
 		return e;
 	}
 
@@ -85,11 +87,12 @@ public static class Room
 		var controller = Obj("Controller", null);
 		var events = controller.AddComponent<EventsCont>();
 		var cont = controller.AddComponent<Cont>();
-		var player = Clickable("Player", room, 0, 0.97f, -5).AddComponent<Player>();
-		player.tag = "Player";
+		// The computer starts before the player, so that a resumed job reads the computer in use.
 		var computer = Clickable("Computer", room, -3, 1, -5.5f);
 		var shop = computer.AddComponent<ShopComputer>();
 		var pcLamp = computer.AddComponent<LampSwitch>();
+		var player = Clickable("Player", room, 0, 0.97f, -5).AddComponent<Player>();
+		player.tag = "Player";
 		var camera = Obj("Main Camera", null, 0, 1.5f, -12.95f);
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
@@ -142,10 +145,10 @@ public static class Room
 		var food = Act<MainActions>(240);
 		food.nextSelect = 1;
 		food.disableAction = false;
-		food.actions = Enumerable.Range(0, 4).Select(i =>
+		food.actions = Enumerable.Range(0, 5).Select(i =>
 		{
-			var f = Act<ChildAction>(241 + i, "EatSelect", controller, i);
-			f.aboutNum = 245 + i;
+			var f = Act<ChildAction>(i < 4 ? 241 + i : 366, "EatSelect", controller, i);
+			f.aboutNum = i < 4 ? 245 + i : 367;
 			f.disableAction = false;
 			return f;
 		}).ToArray();
@@ -387,10 +390,10 @@ public static class Room
 		daily[5].minMoney = 50;
 		daily[6] = Daily(70, 340, true, Ans(341, "UseSpice", 0, 0, 0, 360), Ans(342, "Spice", 0, 0, 0, 361));
 		daily[6].previousEventCheck = new[] { new Vector3(6, 0, 1) };
-		daily[7] = Daily(335, 339, false, Ans(308, "EndEvent", 7, 0, 0, 359));
+		daily[7] = Daily(335, 339, false, Ans(308, "EndEvent", 7, 0, 0, 368));
 		daily[8] = Daily(343, 344, true, Ans(345, "RollGift", 0, 0, 0, 362));
 		daily[8].additionCondition = 2;
-		daily[9] = Daily(335, 352, false, Ans(308, "EndEvent", 9, 0, 10, 359));
+		daily[9] = Daily(335, 352, false, Ans(308, "EndEvent", 9, 0, 10, 369));
 		daily[10] = Daily(346, 347, false, Ans(348, "SocInterview", 0, 0, 0, 363));
 		daily[10].minAllTime = 86400;
 		events.events = daily;
@@ -497,7 +500,7 @@ public static class Room
 		cont.bedObject = bedInteraction;
 		cont.musicSource = music;
 		cont.catObject = cat;
-		cont.eatPrices = new[] { 20, 50, 90, 150 };
+		cont.eatPrices = new[] { 20, 50, 90, 150, 250 };
 		cont.eatObj = eatObj;
 		cont.eatBag = bag;
 		cont.pillowTex = new[] { "pillow1", "pillow2", "pillow3", "pillow1 back", "pillow2 back", "pillow3 back" }.Select(n => new Texture(n)).ToArray();

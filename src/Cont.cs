@@ -1244,6 +1244,9 @@ public class Cont : MonoBehaviour {
 		Application.LoadLevel(0);
 		}
 	public virtual void EventStart (int v) {
+		// The nootropic offer counts the nootropics left on every path that opens it.
+		if (v == 4)
+			GetCNootrop();
 		actionEvents[v].@event.Start();
 	}
 	public virtual void ChangeDay () {

@@ -27,30 +27,31 @@ public class FoodDoorTests
 		Play.Do("press Pizza", "wait 0.5", "press Yes", "wait 0.5");
 		Assert.Equal("Not enough money", Cont.use.helpText[0]);
 		Assert.False(Play.Data.eat.order);
-		Play.Data.money = 100;
+		Play.Data.money = 300;
 		Play.Do("press Back", "wait 0.3", "click Computer", "wait 0.3");
 		Play.Open("Food");
-		Play.Do("press Noodles", "wait 0.5");
-		Assert.Equal("20 ₽. Food +15%, mood -15%.\nOrder?", Cont.use.helpText[1]);
-		Play.Do("press Yes", "wait 1");
+		Play.Do("press Steak dinner", "wait 0.5");
+		Assert.Equal("250 ₽. Food +80%, mood +40%.\nOrder?", Cont.use.helpText[1]);
+		Play.Do("press Yes", "wait 2");
 		Assert.True(Play.Data.eat.order);
-		Assert.InRange(Play.Data.eat.timer, 598, 600);
-		Assert.Equal(80, Play.Data.money);
+		Assert.InRange(Play.Data.eat.timer, 597, 600);
+		Assert.Equal(50, Play.Data.money);
 		Assert.Equal("The food is on its way.\nArrives in 10 minutes.", Cont.use.helpText[1]);
 		Play.Data.eat.timer = 0.1f;
 		Play.Do("press Back", "wait 0.3", "click Door", "wait 4");
 		Assert.True(Cont.use.eatBag.activeSelf);
 		Assert.True(Play.Data.eat.stat && !Play.Data.eat.order);
 		var needs = Cont.use.player.states;
-		double food = needs[0].current, mood = needs[2].current;
+		needs[0].current = 20 * 2592;
+		needs[2].current = 50 * 2592;
 		Play.Do("click Computer", "wait 3");
 		Play.Open("Food");
-		Play.Do("press Noodles", "wait 0.5");
+		Play.Do("press Steak dinner", "wait 0.5");
 		Assert.EndsWith("Use?", Cont.use.helpText[1]);
-		Play.Do("press Yes", "wait 3");
+		Play.Do("press Yes", "wait 8");
 		Assert.False(Play.Data.eat.stat || Cont.use.eatBag.activeSelf);
-		Assert.InRange(needs[0].current - food, 15 * 2592 - 40, 15 * 2592);
-		Assert.InRange(mood - needs[2].current, 15 * 2592, 15 * 2592 + 40);
+		Assert.InRange(needs[0].current, 100 * 2592 - 40, 100 * 2592);
+		Assert.InRange(needs[2].current, 90 * 2592 - 40, 90 * 2592);
 	}
 
 	[Fact]
@@ -109,10 +110,17 @@ public class FoodDoorTests
 		Play.Do("press Back", "click Door", "wait 4", "press Refuse", "wait 0.5");
 		Assert.Equal(2, Play.Data.events[6]);
 		Only(6);
-		double mood = Cont.use.player.states[2].current;
+		var needs = Cont.use.player.states;
 		Play.Do("press Back", "click Door", "wait 4", "press Eat it", "wait 7");
 		Assert.Equal(1, Play.Data.events[6]);
 		Assert.Equal("Spice", Cont.use.helpText[0]);
+		// The spice is no meal: the food stays and the mood halves.
+		Play.Do("press Back", "wait 3");
+		Assert.InRange(needs[0].current, 74 * 2592, 75 * 2592);
+		Assert.InRange(needs[2].current, 36 * 2592, 38 * 2592);
+		Only(9);
+		Play.Do("press OK", "wait 0.5");
+		Assert.Equal("Half an hour lost. Your mood is worse.", Cont.use.helpText[1]);
 		Only(3);
 		Play.Do("press Open the window", "wait 5");
 		Assert.True(Play.Data.windowOpen);

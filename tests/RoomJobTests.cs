@@ -26,6 +26,8 @@ public class RoomJobTests
 		Assert.Equal("Work", GUIText("action"));
 		Play.Do("press X1", "wait 0.3");
 		Assert.Equal("Speed-up", Cont.use.helpText[0]);
+		Play.Do("press Nootropic", "wait 0.3", "show");
+		Assert.Contains("button Use (left: 0)", Play.Screen());
 		Play.Data.speedTime = 100;
 		Play.Do("press Back", "wait 31");
 		Assert.Equal(4, Play.Data.money);

@@ -64,6 +64,11 @@ public class ShopDoorTests
 		// With the new computer, work drains the needs 2.5 times instead of 5, and stopping undoes it.
 		Play.Do("press Back", "click Computer", "wait 2", "press Work", "wait 0.1");
 		Assert.Equal(2.5f, Cont.use.player.states[1].coof, 3);
+		// A restart resumes the work at the same rate.
+		Play.Do("quit");
+		Play.Restart();
+		Play.Do("wait 3");
+		Assert.Equal(2.5f, Cont.use.player.states[1].coof, 3);
 		Play.Do("click Floor 1 0 -5", "wait 0.1");
 		Assert.Equal(1f, Cont.use.player.states[1].coof, 3);
 	}

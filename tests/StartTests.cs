@@ -7,9 +7,10 @@ public class StartTests
 	[Fact]
 	public void ANewGameRunsTheTutorialAndLeavesThePlayableRoom()
 	{
-		Play.Start();
-		Play.Do("wait 1", "show");
+		Play.Start(noEvent: false);
+		Play.Do("wait 12", "show");
 		Assert.Contains("field ", Play.Screen());
+		Assert.Equal("Welcome!", Cont.use.helpText[0]);
 		Play.Do("type Alex", "press OK", "show");
 		Assert.Contains("label Needs", Play.Screen());
 		Play.Do("press Next", "press OK", "wait 0.5", "show");
