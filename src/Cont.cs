@@ -726,6 +726,7 @@ public class Cont : MonoBehaviour {
 		helpText[1] =	 string.Format(Localization.GetText(71), "\n");
 		data.events[6] = 1;
 		player.PlusStateFromCurrent(-50, 2);
+		StartCoroutine(EventsCont.use.CloseDoor(6));
 	}
 	public virtual IEnumerator DoorOpen () {
 		for (var s = 0; s < data.shop.Length; s++)
@@ -1557,15 +1558,17 @@ public class Cont : MonoBehaviour {
 		// Enabling sends nothing yet; reminders are scheduled on the next save.
 		if (v == 1)
 			return;
-		// ne ends as the shortest time for any state with positive coof to reach zero, given as
-		// current / coof. Example: current 7200 and coof 1 gives 7200 seconds.
+		// ne ends as the shortest time for any state with a positive drain rate to reach zero, given
+		// as current / rate. Example: current 7200 and coof 1 gives 7200 seconds.
 		if (v == 2) {
 			var n = default(float);
 			var ne = default(float);
 			var i = default(int);
 			for (i = 0; i < player.states.Length; i++) {
-				if (player.states[i].coof > 0) {
-					n = System.Convert.ToSingle(player.states[i].current/player.states[i].coof);
+				// A knock at the door drains need 2 a hundred times as fast, as in Player.Update.
+				var rate = data.doorEvent > 0 && i == 2 ? Mathf.Abs(player.states[i].coof * 100) : player.states[i].coof;
+				if (rate > 0) {
+					n = System.Convert.ToSingle(player.states[i].current/rate);
 					if (n < ne || ne == 0)
 						ne = n;
 				}

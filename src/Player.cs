@@ -89,17 +89,17 @@ public class Player : MonoBehaviour
 				{
 					// While the door event is active, need 2 drains at a hundred times its rate in
 					// either sign, so offline time hits it just as hard as live time.
+					float rate = states[ccc].coof;
 					if(Controller.data.doorEvent > 0 && ccc==2)
-						states[ccc].current -= TimeCont.use.diffInSeconds*Mathf.Abs(states[ccc].coof*100);
-					else
-						states[ccc].current -= TimeCont.use.diffInSeconds*states[ccc].coof;
+						rate = Mathf.Abs(states[ccc].coof*100);
+					states[ccc].current -= TimeCont.use.diffInSeconds*rate;
 					
-					// A negative result divided by a positive drain rate gives how many seconds
+					// A negative result divided by the rate that drained it gives how many seconds
 					// ago the need ran out; maxSec keeps the earliest such moment, always zero or
 					// below.
 					if(states[ccc].current < 0)
-						if(states[ccc].current/states[ccc].coof < maxSec)
-							maxSec = (float)(states[ccc].current/states[ccc].coof);
+						if(states[ccc].current/rate < maxSec)
+							maxSec = (float)(states[ccc].current/rate);
 				}
 			}
 		}

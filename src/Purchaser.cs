@@ -156,7 +156,9 @@ public class Purchaser : MonoBehaviour, IStoreListener
 		{
 			if( string.Equals(args.purchasedProduct.definition.id, products[i].id, System.StringComparison.Ordinal) )
 			{
-				products[i].save++;
+				// Only non-consumables are counted: Cont.Start grants them again in each new game.
+				if(products[i].type == ProductType.NonConsumable)
+					products[i].save++;
 				Cont.use.Donate(products[i].donateNum, true);
 				stat = true;
 			}

@@ -79,8 +79,15 @@ public class ShopComputer : MonoBehaviour
 					c.helpText[0] = Localization.GetText(v.nameNum);
 					c.helpText[1] = Localization.GetText(v.aboutNum);
 				}
-				if(GUI.Button(new Rect(x, y, Cont.guiUnit*2.9f, Cont.guiUnit*0.5f), Localization.GetText(v.nameNum) + ": " + state) && !s.stat && !s.order)
-					Buy(category, i);
+				if(GUI.Button(new Rect(x, y, Cont.guiUnit*2.9f, Cont.guiUnit*0.5f), Localization.GetText(v.nameNum) + ": " + state))
+					if(!s.stat && !s.order)
+						Buy(category, i);
+					else if(s.stat && category == 1)
+					{
+						// An owned poster leaves the shop for its placement, as on delivery.
+						c.player.Shop(false);
+						c.Posters(i, true);
+					}
 			}
 		}
 		if(GUI.Button(new Rect(x, Screen.height/2 + Cont.guiUnit*1.5f, Cont.guiUnit*0.5f, Cont.guiUnit*0.5f), c.guiTex[1]))

@@ -134,14 +134,7 @@ public class TimeCont : MonoBehaviour
 		diff[1] -= oldTime[1];
 		if (diff[1] < 0)
 		{
-			if (diff[0] % 4 == 0)
-			{
-				diff[1] += 365;
-			}
-			else
-			{
-				diff[1] += 366;
-			}
+			diff[1] += DateTime.IsLeapYear(oldTime[0]) ? 366 : 365;
 			diff[0]--;
 		}
 		diff[0] -= oldTime[0];

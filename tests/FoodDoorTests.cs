@@ -114,10 +114,11 @@ public class FoodDoorTests
 		Play.Do("press Back", "click Door", "wait 4", "press Eat it", "wait 7");
 		Assert.Equal(1, Play.Data.events[6]);
 		Assert.Equal("Spice", Cont.use.helpText[0]);
-		// The spice is no meal: the food stays and the mood halves.
+		// The spice is no meal: the food stays, the mood halves, and the door closes.
 		Play.Do("press Back", "wait 3");
 		Assert.InRange(needs[0].current, 74 * 2592, 75 * 2592);
 		Assert.InRange(needs[2].current, 36 * 2592, 38 * 2592);
+		Assert.Equal("close", Play.Room<Door>().GetComponent<Animation>().playing);
 		Only(9);
 		Play.Do("press OK", "wait 0.5");
 		Assert.Equal("Half an hour lost. Your mood is worse.", Cont.use.helpText[1]);

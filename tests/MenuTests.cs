@@ -119,13 +119,16 @@ public class MenuTests
 		Play.Do("press 3 nootropics ($0.99)", "wait 0.5");
 		Assert.Equal(3, Play.Data.nootrop);
 		Assert.Equal("The nootropics are yours.", Cont.use.helpText[1]);
-		Assert.Equal(1, Purchaser.use.products[0].save);
+		Assert.Equal(0, Purchaser.use.products[0].save);
 		Play.Data.money = 5;
 		Play.Do("press Back", "wait 0.5", "show");
 		int box = GUI.Shown.FindIndex(c => c.text == "money box");
 		Play.Do("press #" + (box - 1), "wait 0.5", "press Watch an ad: 10₽", "wait 1");
 		Assert.Equal(15, Play.Data.money);
 		Assert.Equal("Reward", Cont.use.helpText[0]);
+		// Only what is kept comes back with a new game.
+		Play.Do("press Back", "wait 0.5", "press Menu", "wait 0.5", "press New game", "wait 1");
+		Assert.Equal(0, Play.Data.nootrop);
 	}
 
 	[Fact]

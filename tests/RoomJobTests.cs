@@ -141,6 +141,23 @@ public class RoomJobTests
 	}
 
 	[Fact]
+	public void AKnockLeftOpenDrainsTheMoodAHundredTimesAsFastWhileAway()
+	{
+		Play.NewGame();
+		Play.Data.doorEvent = 1;
+		Cont.use.player.states[2].current = 200000;
+		Assets.SimpleAndroidNotifications.NotificationManager.CancelAll();
+		Cont.use.Push(2);
+		Assert.Contains(Assets.SimpleAndroidNotifications.NotificationManager.Scheduled, n => n.text == "One of your needs has run out!" && (int)n.delay.TotalSeconds == 2000);
+		Play.Do("quit");
+		double lived = Play.Data.allTime;
+		Play.Away(System.TimeSpan.FromHours(1));
+		Play.Do("wait 0.1");
+		Assert.True(Cont.use.player.dead);
+		Assert.InRange(Play.Data.allTime - lived, 1995, 2005);
+	}
+
+	[Fact]
 	public void ANeedAtZeroEndsTheLifeAndNootropsOrANewGameRevive()
 	{
 		Play.NewGame();

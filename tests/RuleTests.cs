@@ -20,6 +20,12 @@ public class RuleTests
 		t.time = new[] { 2026, 99, 0, 0, 0 };
 		t.DateDiff();
 		Assert.Equal(0, t.diffInSeconds);
+		// Across New Year the borrow adds the length of the year that was left.
+		t.time = new[] { 2026, 365, 0, 0, 0 };
+		t.SaveDate();
+		t.time = new[] { 2027, 1, 0, 0, 0 };
+		t.LoadSaveDate();
+		Assert.Equal(86400, t.diffInSeconds);
 	}
 
 	[Fact]

@@ -93,7 +93,12 @@ public class ShopDoorTests
 	public void PostersArePlacedMovedRemovedAndCancelled()
 	{
 		Play.NewGame();
-		Cont.use.Posters(1, true);
+		// The shop's button for an owned poster that hangs nowhere leaves the shop for its placement.
+		Play.Data.shop[1].items[1].stat = true;
+		OpenShop();
+		Play.Do("press Posters", "press Poster: Sea: yours", "wait 2");
+		Assert.False(Cont.use.shop);
+		Assert.Equal(1, Cont.use.cPoster);
 		Play.Do("click Poster 3", "press Hang here", "wait 0.2");
 		Assert.Equal(new[] { 0, 0, 2 }, Play.Data.posters);
 		Play.Do("click Poster 3", "click Poster 1", "press Hang here", "wait 0.2");
