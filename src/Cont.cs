@@ -1565,8 +1565,7 @@ public class Cont : MonoBehaviour {
 			var ne = default(float);
 			var i = default(int);
 			for (i = 0; i < player.states.Length; i++) {
-				// A knock at the door drains need 2 a hundred times as fast, as in Player.Update.
-				var rate = data.doorEvent > 0 && i == 2 ? Mathf.Abs(player.states[i].coof * 100) : player.states[i].coof;
+				var rate = player.Rate(i);
 				if (rate > 0) {
 					n = System.Convert.ToSingle(player.states[i].current/rate);
 					if (n < ne || ne == 0)

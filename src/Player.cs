@@ -87,11 +87,8 @@ public class Player : MonoBehaviour
 				
 				if(TimeCont.use.diffInSeconds > 0)
 				{
-					// While the door event is active, need 2 drains at a hundred times its rate in
-					// either sign, so offline time hits it just as hard as live time.
-					float rate = states[ccc].coof;
-					if(Controller.data.doorEvent > 0 && ccc==2)
-						rate = Mathf.Abs(states[ccc].coof*100);
+					// Offline time drains at the live rate, a waiting knock included.
+					float rate = Rate(ccc);
 					states[ccc].current -= TimeCont.use.diffInSeconds*rate;
 					
 					// A negative result divided by the rate that drained it gives how many seconds
@@ -184,6 +181,17 @@ public class Player : MonoBehaviour
 		cAction2 = v;
 	}
 	
+	/// <summary>
+	/// The rate that drains need i: while the door event is active, need 2 drains at a hundred
+	/// times its rate in either sign.
+	/// </summary>
+	public float Rate(int i)
+	{
+		if(Controller.data.doorEvent > 0 && i == 2)
+			return Mathf.Abs(states[i].coof*100);
+		return states[i].coof;
+	}
+	
 	public void Update ()
 	{
 		if(!dead)
@@ -192,10 +200,7 @@ public class Player : MonoBehaviour
 			for(int i = 0; i < states.Length; i++)
 				if(states[i].current > 0)
 				{
-					if(Controller.data.doorEvent > 0 && i == 2)
-						states[i].current -= Time.deltaTime*Mathf.Abs(states[i].coof*100);
-					else
-						states[i].current -= Time.deltaTime*states[i].coof;
+					states[i].current -= Time.deltaTime*Rate(i);
 					
 					// Negative rates mean the need is refilling, so it is held at its limit
 					// instead of growing past it.
