@@ -46,6 +46,12 @@ public class FrameRateCounter : MonoBehaviour
 		}
 	}
 
+	public virtual void OnDisable()
+	{
+		// A disabled behaviour's coroutines run on, so the batch stops here and OnEnable starts a new one.
+		StopAllCoroutines();
+	}
+
 	public virtual IEnumerator FPS() {
         var i = 0;
         while (i < FpsSamples.Length)

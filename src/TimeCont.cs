@@ -54,11 +54,10 @@ public class TimeCont : MonoBehaviour
 					{
 						time[2] = 0;
 						time[1] += 1;
-						// Year rollover uses day index 365 or 366 from the year modulo 4, not a
-						// calendar leap-year rule.
-						if (time[1] >= 365 && time[0] % 4 == 0 || time[1] >= 366 && time[0] % 4 == 1)
+						// Past the year's last day (365, or 366 in a leap year) comes day 1 of the next.
+						if (time[1] > (DateTime.IsLeapYear(time[0]) ? 366 : 365))
 						{
-							time[1] = 0;
+							time[1] = 1;
 							time[0] += 1;
 						}
 					}

@@ -151,6 +151,12 @@ namespace UnityEngine
 			return c;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner)
+		{
+			foreach (var c in coroutines.Where(c => c.owner == owner))
+				c.done = true;
+		}
+
 		static void Advance(Coroutine c)
 		{
 			try

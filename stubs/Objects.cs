@@ -209,6 +209,7 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
+		public void StopAllCoroutines() => Engine.StopCoroutines(this);
 		public static void print(object message) { Debug.Log(message); }
 	}
 
