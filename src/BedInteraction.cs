@@ -26,7 +26,7 @@ public class BedInteraction : MonoBehaviour
 		{
 			// The action unlocks only after more than 86400 seconds, one day, on that pillow's
 			// timer.
-			ClickTarget.actions[0].actions[0].enabled = Cont.use.data.pillowTimer[Cont.use.data.pillow - 1] > (float)86400;
+			ClickTarget.actions[0].actions[0].enabled = Cont.use.data.pillowTimer[Cont.use.data.pillow - 1] > 86400;
 			Cont.use.player.playerSettings[3].guiCurrect.y = 1.5f;
 		}
 		else

@@ -137,7 +137,7 @@ public class Cont : MonoBehaviour {
 			data.shop[0].items = Restore(data.shop[0].items, shopComputer.item[0].item.Length);
 			data.shop[1].items = Restore(data.shop[1].items, shopComputer.item[1].item.Length);
 			data.shop[2].items = Restore(data.shop[2].items, shopComputer.item[2].item.Length);
-			data.events = Restore(data.events, ((EventsCont)GetComponent(typeof(EventsCont))).events.Length);
+			data.events = Restore(data.events, GetComponent<EventsCont>().events.Length);
 			// Older saves may lack lampStat. GetSleepStat reads both entries, so two are always
 			// provided.
 			if (data.lampStat == null || data.lampStat != null && data.lampStat.Length == 0)
@@ -701,7 +701,7 @@ public class Cont : MonoBehaviour {
 	public virtual void EatYes (int v) {
 		if (data.eat.stat) {
 			ResetText();
-			player.eatSprite.sprite = ((SpriteRenderer)eatObj[data.cEat].GetComponent(typeof(SpriteRenderer))).sprite;
+			player.eatSprite.sprite = eatObj[data.cEat].GetComponent<SpriteRenderer>().sprite;
 			EatFalse();
 			StartCoroutine(player.Eat());
 		}
@@ -736,7 +736,7 @@ public class Cont : MonoBehaviour {
 					// which open placement; shop 2 marks cUse.
 					if (s == 0) {
 						data.pillow = i + 1;
-						((MeshRenderer)pillowArm.GetComponent(typeof(MeshRenderer))).material.SetTexture("_MainTex", pillowTex[i]);
+						pillowArm.GetComponent<MeshRenderer>().material.SetTexture("_MainTex", pillowTex[i]);
 						pillowArm.SetActive(true);
 						player.arm[0].SetActive(false);
 						player.arm[1].SetActive(false);
@@ -870,7 +870,7 @@ public class Cont : MonoBehaviour {
 						ay -= helpTextOption.Length * 0.25f * guiUnit;
 				}
 				else if (helpTextOption.Length > 1)
-					howWidth = 3.5f / System.Convert.ToSingle(helpTextOption.Length);
+					howWidth = 3.5f / helpTextOption.Length;
 				else
 					howWidth = 2;
 				if (cTex != null)
@@ -1138,7 +1138,7 @@ public class Cont : MonoBehaviour {
 		// extra row. Example: v = 6 raises it by 0.5 guiUnit.
 		if (v > k) {
 			k = v;
-			y -= System.Convert.ToSingle(k - 4)/4*guiUnit;
+			y -= (k - 4)/4f*guiUnit;
 		}
 		return new Vector2(y, k);
 	}
@@ -1311,7 +1311,7 @@ public class Cont : MonoBehaviour {
 			if (data.shop[0].items[k].stat && data.pillow - 1 != k) {
 				i += 1;
 				pillows[i].SetActive(true);
-				((MeshRenderer)pillows[i].GetComponent(typeof(MeshRenderer))).material.SetTexture("_MainTex", pillowTex[k]);
+				pillows[i].GetComponent<MeshRenderer>().material.SetTexture("_MainTex", pillowTex[k]);
 			}
 		for (var k = i + 1; k < pillows.Length; k++)
 			pillows[k].SetActive(false);
@@ -1328,9 +1328,9 @@ public class Cont : MonoBehaviour {
 		// The back-side textures are in the second half of pillowTex. Pillow 2 of 4 uses index 1 +
 		// 2 = 3.
 		if (v)
-			((MeshRenderer)pillows[0].GetComponent(typeof(MeshRenderer))).material.SetTexture("_MainTex", pillowTex[data.pillow - 1 + pillowTex.Length/2]);
+			pillows[0].GetComponent<MeshRenderer>().material.SetTexture("_MainTex", pillowTex[data.pillow - 1 + pillowTex.Length/2]);
 		else
-			((MeshRenderer)pillows[0].GetComponent(typeof(MeshRenderer))).material.SetTexture("_MainTex", pillowTex[data.pillow - 1]);
+			pillows[0].GetComponent<MeshRenderer>().material.SetTexture("_MainTex", pillowTex[data.pillow - 1]);
 		data.pillowBack = v;
 	}
 	public virtual void PillowRemove() {

@@ -10,7 +10,7 @@ public class Door : MonoBehaviour
 	/// </summary>
 	public IEnumerator ObjectAnswer ()
 	{
-		((Animation)GetComponent(typeof(Animation))).Play("open");
+		GetComponent<Animation>().Play("open");
 		bool knock = Cont.use.data.doorEvent > 0;
 		yield return StartCoroutine(Cont.use.DoorOpen());
 		if(!knock)
@@ -19,6 +19,6 @@ public class Door : MonoBehaviour
 	
 	public void Close ()
 	{
-		((Animation)GetComponent(typeof(Animation))).Play("close");
+		GetComponent<Animation>().Play("close");
 	}
 }

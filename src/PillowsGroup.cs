@@ -9,7 +9,7 @@ public class PillowsGroup : MonoBehaviour
 	
 	public void Reset ()
 	{
-		co = (ClickObject)GetComponent(typeof(ClickObject));
+		co = GetComponent<ClickObject>();
 		pc = (ShopComputer)FindObjectOfType( typeof(ShopComputer) );
 		co.actions = new MainActions[pc.item[0].item.Length];
 		for(int i = 0; i < co.actions.Length; i++)

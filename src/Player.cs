@@ -547,7 +547,7 @@ public class Player : MonoBehaviour
 					_cD = 2.5f;
 				
 				Anim(2,1);
-				Controller.SetAction((Action)Controller.shopComputer.co.actions[1]);
+				Controller.SetAction(Controller.shopComputer.co.actions[1]);
 				cAction2 = 1;
 			}
 			else
@@ -569,7 +569,7 @@ public class Player : MonoBehaviour
 				// by -0.5 on the way out restores the sign and original size.
 				states[2].coof *= -2;
 				Anim(2,2);
-				Controller.SetAction((Action)Controller.shopComputer.co.actions[0].actions[1]);
+				Controller.SetAction(Controller.shopComputer.co.actions[0].actions[1]);
 				cAction2 = 2;
 			}
 			else
@@ -588,7 +588,7 @@ public class Player : MonoBehaviour
 				states[1].coof *= 2;
 				states[2].coof *= -8;
 				Anim(2,1);
-				Controller.SetAction((Action)Controller.shopComputer.co.actions[0].actions[2]);
+				Controller.SetAction(Controller.shopComputer.co.actions[0].actions[2]);
 				cAction2 = 4;
 			}
 			else
@@ -612,7 +612,7 @@ public class Player : MonoBehaviour
 				if(Controller.data.pillow != 0)
 					states[2].coof *= -Controller.pillowCoof[Controller.data.pillow-1];
 				
-				Controller.SetAction((Action)Controller.bedObject.ClickTarget.actions[1]);
+				Controller.SetAction(Controller.bedObject.ClickTarget.actions[1]);
 				cAction2 = 3;
 			}
 			else
@@ -741,7 +741,7 @@ public class Player : MonoBehaviour
 	public void PlusStateFromCurrent(float v, int s)
 	{
 		// v is a percentage of the current percent. Example: v = 50 at 40% gives 20 steps.
-		StartCoroutine(PlusStates(s,(int)(v/100f*(float)Percent(states[s]))));
+		StartCoroutine(PlusStates(s,(int)(v/100f*Percent(states[s]))));
 	}
 
 	public void DisableAction()
@@ -754,7 +754,7 @@ public class Player : MonoBehaviour
 		Games (false);
 		Cat(false, 0);
 		
-		Controller.SetAction((Action)null);
+		Controller.SetAction(null);
 		cAction2 = 0;
 	}
 }

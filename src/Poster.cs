@@ -12,7 +12,7 @@ public class Poster : MonoBehaviour
 	
 	public void SetTexture (Texture t)
 	{
-		Renderer r = (Renderer)GetComponent(typeof(Renderer));
+		Renderer r = GetComponent<Renderer>();
 		r.enabled = t != null;
 		r.material.SetTexture("_MainTex", t);
 	}

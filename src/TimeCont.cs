@@ -38,9 +38,9 @@ public class TimeCont : MonoBehaviour
 	public virtual void Update()
 	{
 		timer += Time.deltaTime;
-		if (!(timer < (float)1))
+		if (timer >= 1)
 		{
-			timer = (float)0;
+			timer = 0;
 			time[4] += 1;
 			if (time[4] >= 60)
 			{
