@@ -291,11 +291,9 @@ public class CatController : MonoBehaviour
 
 	public virtual void PlusSortingOrder(int v)
 	{
-		int i = 0;
-		SpriteRenderer[] array = allSprite;
-		for (int length = array.Length; i < length; i++)
+		for (int i = 0; i < allSprite.Length; i++)
 		{
-			array[i].sortingOrder += v;
+			allSprite[i].sortingOrder += v;
 		}
 	}
 }

@@ -319,12 +319,10 @@ public class Cont : MonoBehaviour {
 		cloud.gameObject.SetActive(v == 1 || snowStat);
 	}
 	public virtual void SetGraphics () {
-		int j = 0, c = highLevelGraphics.Length;
-		for (; j < c; j++)
-			highLevelGraphics[j].SetActive(levelGraphics == 2);
-		int j2 = 0, c2 = otherLevelGraphics.Length;
-		for (; j2 < c2; j2++)
-			otherLevelGraphics[j2].SetActive(levelGraphics != 2);
+		for (var i = 0; i < highLevelGraphics.Length; i++)
+			highLevelGraphics[i].SetActive(levelGraphics == 2);
+		for (var i = 0; i < otherLevelGraphics.Length; i++)
+			otherLevelGraphics[i].SetActive(levelGraphics != 2);
 		QualitySettings.SetQualityLevel(levelGraphics);
 	}
 	public virtual void ChangeGraphics() {
@@ -376,27 +374,23 @@ public class Cont : MonoBehaviour {
 			else
 				shopComputer.ShopBack();
 		if (cTime == 1 || snowStat) {
-			var t = cloud.material.mainTextureOffset.x + Time.deltaTime * 0.05f;
 			var v = cloud.material.mainTextureOffset;
-			v.x = t;
+			v.x += Time.deltaTime * 0.05f;
 			cloud.material.mainTextureOffset = v;
 			// Texture offsets wrap at 1 so they stay small.
 			if (cloud.material.mainTextureOffset.x > 1) {
-				var n = 0;
 				v = cloud.material.mainTextureOffset;
-				v.x = n;
+				v.x = 0;
       			cloud.material.mainTextureOffset = v;
 			}
 			if (snowStat) {
-				var q = cloud.material.mainTextureOffset.y + Time.deltaTime * 0.3f;
 				v = cloud.material.mainTextureOffset;
-				v.y = q;
+				v.y += Time.deltaTime * 0.3f;
       			cloud.material.mainTextureOffset = v;
 				if (cloud.material.mainTextureOffset.y > 1) {
-					var n = 0;
-					var x = cloud.material.mainTextureOffset;
-					x.y = n;
-      				cloud.material.mainTextureOffset = x;
+					v = cloud.material.mainTextureOffset;
+					v.y = 0;
+      				cloud.material.mainTextureOffset = v;
 				}
 			}
 		}
@@ -423,15 +417,13 @@ public class Cont : MonoBehaviour {
 		}
 		if (CameraCont.use.scrollStat) {
 			// The window texture follows the camera so the view outside moves with it.
-			var n = 0.2f - (CameraCont.use.transform.position.x + 3.75f) / 35;
 			var v = times[cTime].winMaterial.mainTextureOffset;
-			v.x = n;
+			v.x = 0.2f - (CameraCont.use.transform.position.x + 3.75f) / 35;
       		times[cTime].winMaterial.mainTextureOffset = v;
 		}
 		else {
-			int n = 0;
 			var v = times[cTime].winMaterial.mainTextureOffset;
-			v.x = n;
+			v.x = 0;
       		times[cTime].winMaterial.mainTextureOffset = v;
 		}
 		if (menu) {
@@ -443,9 +435,8 @@ public class Cont : MonoBehaviour {
 			data.eat.timer -= Time.deltaTime;
 		if (data.doorEvent != 0) {
 			knockPingPong = Mathf.PingPong(Time.time, 0.1f);
-			var outV = -knockPingPong * 0.1f;
 			var v = door.transform.localPosition;
-			v.z = outV;
+			v.z = -knockPingPong * 0.1f;
 			door.transform.localPosition = v;
 		}
 		// When the loan timer runs out Loan() runs once; loanEnd blocks repeats until the door

@@ -73,10 +73,9 @@ public class Player : MonoBehaviour
 		if(Controller.sleepStat)
 			Darkness(true);
 		
-		int ccc =0;
 		int cCheck = 0;
 		float maxSec = 0f;
-		for(ccc = 0; ccc < states.Length; ccc++)
+		for(int ccc = 0; ccc < states.Length; ccc++)
 		{
 			states[ccc].SetLimit(states[ccc].limitDays*60*60*24);
 			if(Controller.loaded)

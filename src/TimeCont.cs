@@ -88,13 +88,11 @@ public class TimeCont : MonoBehaviour
 	public virtual void SaveDate()
 	{
 		string text = null;
-		int i = 0;
-		int[] array = time;
-		for (int length = array.Length; i < length; i++)
+		for (int i = 0; i < time.Length; i++)
 		{
 			// Each value is followed by ";", e.g. "2024;100;13;5;9;", which is why loading expects
 			// one extra empty piece.
-			text = text + array[i] + ";";
+			text = text + time[i] + ";";
 		}
 		PlayerPrefs.SetString("date", text);
 	}
@@ -106,11 +104,9 @@ public class TimeCont : MonoBehaviour
 	public virtual void DateDiff()
 	{
 		diff = new int[5];
-		int num = 0;
-		while (num < time.Length)
+		for (int i = 0; i < time.Length; i++)
 		{
-			diff[num] = time[num];
-			num++;
+			diff[i] = time[i];
 		}
 		diff[4] -= oldTime[4];
 		if (diff[4] < 0)
