@@ -792,7 +792,7 @@ public class Cont : MonoBehaviour {
 	}
 	public virtual void OnGUI () {
 		GUI.skin = skinTr;
-		string menuButtonNort = Localization.GetText(80);
+		string menuButtonText = Localization.GetText(80);
 		if (cActionName != string.Empty) {
 			RenderWindow(new Vector2(Screen.width/2 - guiUnit,
 				-guiUnit * 1.4f), new Vector2(guiUnit * 2, guiUnit * 2), 0.75f, string.Empty);
@@ -965,14 +965,14 @@ public class Cont : MonoBehaviour {
 			}
 		else {
 			if (submenu == -1)
-				MenuRenderer (menuButtons, menuButtonNort);
+				MenuRenderer (menuButtons, menuButtonText);
 			else if (submenu2 == -1)
 				MenuRenderer (menuButtons[submenu].submenu, menuButtons[submenu].name);
 			else
 				MenuRenderer (menuButtons[submenu].submenu[submenu2].submenu, menuButtons[submenu].submenu[submenu2].name);
 		}
 		if (helpText[0] != string.Empty || menu)
-			menuButtonNort = Localization.GetText(81);
+			menuButtonText = Localization.GetText(81);
 		if (backStat) {
 			RenderWindow(new Vector2(Screen.width - guiUnit * 1.1f, 
 			-guiUnit * 1.4f), new Vector2(guiUnit * 2, guiUnit * 2), 0.75f, string.Empty);
@@ -981,7 +981,7 @@ public class Cont : MonoBehaviour {
 					BackButton(GetWindowSize(windowSize).x);
 			if (GUI.Button(new Rect(Screen.width - guiUnit * 1.025f, 
 				guiUnit * 0.025f, 
-				guiUnit, guiUnit/2), menuButtonNort))
+				guiUnit, guiUnit/2), menuButtonText))
 					Back();
 		}
 	}
@@ -1069,11 +1069,11 @@ public class Cont : MonoBehaviour {
 		var myCeiling = RenderCenterWindow(c, title);
 		if (windowY.x == windowY.y) {
 			BackButton(myCeiling);
-			var howedGUIX = default(float);
+			var buttonWidth = default(float);
 			var k = 0;
 			for (i = 0; i < v.Length; i++)
 				if (!v[i].hide) {
-					howedGUIX = guiUnit * 3;
+					buttonWidth = guiUnit * 3;
 					if (v[i].font != null)
 						GUI.skin.font = v[i].font;
 					if (v[i].hide)
@@ -1088,11 +1088,11 @@ public class Cont : MonoBehaviour {
 							}
 						}
 					else
-						howedGUIX += guiUnit * 0.5f;
+						buttonWidth += guiUnit * 0.5f;
 					if (v[i].nameNum != 0)
 						v[i].name = Localization.GetText(v[i].nameNum);
 					if (GUI.Button(new Rect(Screen.width/2 - guiUnit * 1.75f, myCeiling + guiUnit * 0.6f * k, 
-						howedGUIX, guiUnit * 0.5f), v[i].name)) {
+						buttonWidth, guiUnit * 0.5f), v[i].name)) {
 							if (v[i].message != string.Empty){
 								if (v[i].controller == null)
 									v[i].controller = this.gameObject;

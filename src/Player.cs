@@ -75,27 +75,27 @@ public class Player : MonoBehaviour
 		
 		int cCheck = 0;
 		float maxSec = 0f;
-		for(int ccc = 0; ccc < states.Length; ccc++)
+		for(int i = 0; i < states.Length; i++)
 		{
-			states[ccc].SetLimit(states[ccc].limitDays*60*60*24);
+			states[i].SetLimit(states[i].limitDays*60*60*24);
 			if(Controller.loaded)
 			{
-				states[ccc].current = Controller.data.states[ccc];
-				if(states[ccc].current <= 0)
+				states[i].current = Controller.data.states[i];
+				if(states[i].current <= 0)
 					cCheck = 1;
 				
 				if(TimeCont.use.diffInSeconds > 0)
 				{
 					// Offline time drains at the live rate, a waiting knock included.
-					float rate = Rate(ccc);
-					states[ccc].current -= TimeCont.use.diffInSeconds*rate;
+					float rate = Rate(i);
+					states[i].current -= TimeCont.use.diffInSeconds*rate;
 					
 					// A negative result divided by the rate that drained it gives how many seconds
 					// ago the need ran out; maxSec keeps the earliest such moment, always zero or
 					// below.
-					if(states[ccc].current < 0)
-						if(states[ccc].current/rate < maxSec)
-							maxSec = (float)(states[ccc].current/rate);
+					if(states[i].current < 0)
+						if(states[i].current/rate < maxSec)
+							maxSec = (float)(states[i].current/rate);
 				}
 			}
 		}
@@ -353,8 +353,8 @@ public class Player : MonoBehaviour
 			}
 			
 			// Exactly the sprite groups shared with action v are shown; all others are hidden.
-			for(int ccc = 0; ccc < playerSettings.Length; ccc++)
-				playerSettings[ccc].spriteGroup.SetActive(playerSettings[v].spriteGroup == playerSettings[ccc].spriteGroup);
+			for(int i = 0; i < playerSettings.Length; i++)
+				playerSettings[i].spriteGroup.SetActive(playerSettings[v].spriteGroup == playerSettings[i].spriteGroup);
 			
 			// Leaving an activity resets its rate multipliers, but not during load, where
 			// SetAction2 has just applied them.
@@ -418,90 +418,90 @@ public class Player : MonoBehaviour
 				Controller.RenderWindow(new Vector2 (_x, Controller.cCurrect.y), new Vector2 (Cont.guiUnit*1.6f, Cont.guiUnit*(0.4f*(states.Length+1))),Controller.guiColor.a*0.8f,Controller.data.name);
 				GUI.skin = Controller.skinTr;
 				
-				for(int ccc = 0; ccc < states.Length; ccc++)
+				for(int i = 0; i < states.Length; i++)
 				{
 					Controller.cCurrect.y += Cont.guiUnit*0.375f;
 					
 					// Bars go green to yellow over the top half and yellow to red over the bottom
 					// half. Example: at 25% of the limit, red is 1 and green is 0.5.
-					if(states[ccc].current > states[ccc].GetLimit()/2)
+					if(states[i].current > states[i].GetLimit()/2)
 					{
-						Controller.guiColor.r = (float)(1-states[ccc].current/states[ccc].GetLimit()+0.5f);
+						Controller.guiColor.r = (float)(1-states[i].current/states[i].GetLimit()+0.5f);
 						Controller.guiColor.g = 1;
 					}
 					else
 					{
 						Controller.guiColor.r = 1;
-						Controller.guiColor.g = (float)(states[ccc].current/(states[ccc].GetLimit()/2));
+						Controller.guiColor.g = (float)(states[i].current/(states[i].GetLimit()/2));
 					}
 					
 					Controller.guiColor = Controller.guiColor*Controller.currectColor;
 					GUI.color = Controller.guiColor;
 					// The texture is offset by the empty fraction, so a full need shows the whole
 					// bar.
-					GUI.DrawTextureWithTexCoords (new Rect(_x+Cont.guiUnit*0.365f, Controller.cCurrect.y, Cont.guiUnit*1.1f, Cont.guiUnit*0.3f), Controller.guiTex[0], new Rect((float)(1-states[ccc].current/states[ccc].GetLimit()), 0, 1, 1));
+					GUI.DrawTextureWithTexCoords (new Rect(_x+Cont.guiUnit*0.365f, Controller.cCurrect.y, Cont.guiUnit*1.1f, Cont.guiUnit*0.3f), Controller.guiTex[0], new Rect((float)(1-states[i].current/states[i].GetLimit()), 0, 1, 1));
 					GUI.color = Controller.currectColor;
 					Color _color = GUI.color; _color.a = Controller.guiColor.a; GUI.color = _color;
-					int _cTexN = 1;
+					int iconNum = 1;
 					// Icon 2 refills slowly, 4 refills at or above speedCoof, 3 drains faster than
 					// normal, 1 drains normally.
-					if(states[ccc].coof < 0)
-						if(states[ccc].coof > -states[ccc].speedCoof)
-							_cTexN = 2;
+					if(states[i].coof < 0)
+						if(states[i].coof > -states[i].speedCoof)
+							iconNum = 2;
 						else
-							_cTexN = 4;
+							iconNum = 4;
 					else
-						if(work || (darkness || games) && ccc==1 || Controller.data.doorEvent > 0 && ccc==2)
-							_cTexN = 3;
+						if(work || (darkness || games) && i==1 || Controller.data.doorEvent > 0 && i==2)
+							iconNum = 3;
 						
-					GUI.DrawTexture (new Rect(_x+Cont.guiUnit*0.375f, Controller.cCurrect.y-Cont.guiUnit*0.025f, Cont.guiUnit*0.35f, Cont.guiUnit*0.35f), Controller.guiTex[_cTexN]);
-					if(Controller.data.doorEvent > 0 && ccc == 2)
-						GUI.DrawTexture (new Rect(_x+Cont.guiUnit*0.65f, Controller.cCurrect.y-Cont.guiUnit*0.025f, Cont.guiUnit*0.35f, Cont.guiUnit*0.35f), Controller.guiTex[_cTexN]);
+					GUI.DrawTexture (new Rect(_x+Cont.guiUnit*0.375f, Controller.cCurrect.y-Cont.guiUnit*0.025f, Cont.guiUnit*0.35f, Cont.guiUnit*0.35f), Controller.guiTex[iconNum]);
+					if(Controller.data.doorEvent > 0 && i == 2)
+						GUI.DrawTexture (new Rect(_x+Cont.guiUnit*0.65f, Controller.cCurrect.y-Cont.guiUnit*0.025f, Cont.guiUnit*0.35f, Cont.guiUnit*0.35f), Controller.guiTex[iconNum]);
 					
-					if(GUI.Button (new Rect(_x+Cont.guiUnit*0.075f, Controller.cCurrect.y-Cont.guiUnit*0.025f, Cont.guiUnit*0.35f, Cont.guiUnit*0.35f), states[ccc].tex))
+					if(GUI.Button (new Rect(_x+Cont.guiUnit*0.075f, Controller.cCurrect.y-Cont.guiUnit*0.025f, Cont.guiUnit*0.35f, Cont.guiUnit*0.35f), states[i].tex))
 					{
-						Controller.helpText[0] = Localization.GetText(states[ccc].nameNum);
-						states[ccc].about = Percent(states[ccc])+"%\n";
+						Controller.helpText[0] = Localization.GetText(states[i].nameNum);
+						states[i].about = Percent(states[i])+"%\n";
 						
-						if(ccc == 2 && Controller.data.doorEvent > 0)
+						if(i == 2 && Controller.data.doorEvent > 0)
 						{
-							states[ccc].about += Localization.GetText(17)+Controller.SpaceCheck()+Controller.TextTimer((float)(states[ccc].current/Mathf.Abs(states[ccc].coof*100)));
-							states[ccc].about += "\n"+Localization.GetText(26);
+							states[i].about += Localization.GetText(17)+Controller.SpaceCheck()+Controller.TextTimer((float)(states[i].current/Mathf.Abs(states[i].coof*100)));
+							states[i].about += "\n"+Localization.GetText(26);
 						}
-						else if(states[ccc].coof > 0)
+						else if(states[i].coof > 0)
 						{
-							states[ccc].about += Localization.GetText(17)+Controller.SpaceCheck()+Controller.TextTimer((float)(states[ccc].current/states[ccc].coof));
-							if(ccc == 1 && darkness)
+							states[i].about += Localization.GetText(17)+Controller.SpaceCheck()+Controller.TextTimer((float)(states[i].current/states[i].coof));
+							if(i == 1 && darkness)
 							{
-								states[ccc].about += "\n"+Localization.GetText(18);
+								states[i].about += "\n"+Localization.GetText(18);
 								if(Controller.cTime == 0)
-									states[ccc].about += "\n"+Localization.GetText(19);
+									states[i].about += "\n"+Localization.GetText(19);
 								else
-									states[ccc].about += "\n"+Localization.GetText(20);
+									states[i].about += "\n"+Localization.GetText(20);
 							}
 						}
 						else
 						{
-							if(states[ccc].current < states[ccc].GetLimit())
+							if(states[i].current < states[i].GetLimit())
 							{
 								// Time until full is the missing amount over the refill speed,
 								// with the sign of the negative rate removed.
-								states[ccc].about += Localization.GetText(21)+"\n"+Controller.TextTimer((float)((states[ccc].GetLimit()-states[ccc].current)/-states[ccc].coof));
-								if(ccc == 1 && !darkness)
+								states[i].about += Localization.GetText(21)+"\n"+Controller.TextTimer((float)((states[i].GetLimit()-states[i].current)/-states[i].coof));
+								if(i == 1 && !darkness)
 								{
-									states[ccc].about += "\n"+Localization.GetText(22);
+									states[i].about += "\n"+Localization.GetText(22);
 									if(Controller.cTime == 0)
-										states[ccc].about += "\n"+Localization.GetText(23);
+										states[i].about += "\n"+Localization.GetText(23);
 									else
-										states[ccc].about += "\n"+Localization.GetText(24);
+										states[i].about += "\n"+Localization.GetText(24);
 								}
 							}
 							else
-								states[ccc].about += Localization.GetText(25);
+								states[i].about += Localization.GetText(25);
 						}
 
-						Controller.helpText[1] = states[ccc].about;
-						if(Controller.data.speedTime <= 0 && ccc == 1)
+						Controller.helpText[1] = states[i].about;
+						if(Controller.data.speedTime <= 0 && i == 1)
 							Controller.CreateSpeedButtons();
 					}
 				}
@@ -537,13 +537,13 @@ public class Player : MonoBehaviour
 			// The default divisor of 5 undoes the 5x rate of the first computer; a pcNum of 1
 			// undoes its 2.5x rate instead. Both directions must use the same pcNum or the rates
 			// drift.
-			float _cD = 1.0f/5;
+			float factor = 1.0f/5;
 			if(v)
 			{
 				if(Controller.shopComputer.pcNum == 0)
-					_cD = 5;
+					factor = 5;
 				else
-					_cD = 2.5f;
+					factor = 2.5f;
 				
 				Anim(2,1);
 				Controller.SetAction(Controller.shopComputer.co.actions[1]);
@@ -551,9 +551,9 @@ public class Player : MonoBehaviour
 			}
 			else
 				if(Controller.shopComputer.pcNum == 1)
-					_cD = 1.0f/2.5f;
+					factor = 1.0f/2.5f;
 				
-			states[0].coof *= _cD; states[1].coof *= _cD; states[2].coof *= _cD;
+			states[0].coof *= factor; states[1].coof *= factor; states[2].coof *= factor;
 			work = v;
 		}
 	}
@@ -668,7 +668,7 @@ public class Player : MonoBehaviour
 	{
 		// The current activity is saved because DisableAction clears it and it is resumed after
 		// eating.
-		int cAction2_ = cAction2;
+		int savedAction2 = cAction2;
 		DisableAction();
 		Anim(2,3);
 		yield return new WaitForSeconds(1);
@@ -711,8 +711,8 @@ public class Player : MonoBehaviour
 		
 		Controller.data.cEat = 0;
 		
-		if(cAction2_ != 0)
-			SetAction2(cAction2_);
+		if(savedAction2 != 0)
+			SetAction2(savedAction2);
 		else
 			Anim(2,0);
 	}
