@@ -187,7 +187,7 @@ public class ClickObject:MonoBehaviour {
 									if(v[i].nextSelect==0){if(shift<0){tex=Controller.guiTex[1];}else{tex=Controller.guiTex[2];}}
 								}else{
 									// For an open sub-list the arrow side is flipped for this draw
-									// and flipped back at line 394.
+									// and flipped back after it.
 									if(shift<0){tex=Controller.guiTex[5];}else{tex=Controller.guiTex[4];}shift*=-1;
 								}
 								if(tex!=null){

@@ -490,11 +490,11 @@ public class Cont : MonoBehaviour {
 		// Formats seconds as days, hours and minutes, leaving out zero parts. Example: 90061 gives
 		// 1 day, 1 hour, 1 minute. Seconds are shown only when every larger part is zero, so 45
 		// gives 45 seconds.
-		var s = default(string);
+		string s = null;
 		var day = Mathf.Floor(v / 60 / 60 / 24);
 		var hour = Mathf.Floor(v / 60 / 60 - day * 24);
 		var minute = Mathf.Floor(v / 60 - hour * 60 - day * 24 * 60);
-		var stat = default(bool);
+		var stat = false;
 		if (day > 0) {
 			s += day + SpaceCheck() + TextCase(day, Localization.GetArray(27, ";"));
 			stat = true;
@@ -523,7 +523,7 @@ public class Cont : MonoBehaviour {
 		// Picks one of three plural forms from v. Above 14 the tens are stripped until n is 14 or
 		// less: 21 becomes 1 and gives v[0], 112 becomes 2 and gives v[1], 13 stays and gives
 		// v[2].
-		var d = default(int);
+		var d = 0;
 		while (n > 14) {
 			d = (int)Mathf.Floor(n / 10);
 			n -= d * 10;
@@ -677,7 +677,7 @@ public class Cont : MonoBehaviour {
 		var s = Localization.GetText(shopComputer.co.actions[2].actions[v].nameNum);
 		// A stored meal shows only the first word of its name.
 		if (tNum == 82)
-			s = s.Split(" "[0])[0];
+			s = s.Split(' ')[0];
 		actionEvents[0].@event.name = s;
 		actionEvents[0].@event.text = Localization.GetText(shopComputer.co.actions[2].actions[v].aboutNum) + "\n" + Localization.GetText(tNum) + "?";
 		actionEvents[0].@event.answer[0].messageNum = v;
@@ -1061,7 +1061,7 @@ public class Cont : MonoBehaviour {
 		}
 	}
 	public virtual void MenuRenderer (Action[] v, string title) {
-		var i = default(int);
+		var i = 0;
 		var c = v.Length;
 		for (i = 0; i < v.Length; i++)
 			if (v[i].hide)
@@ -1069,7 +1069,7 @@ public class Cont : MonoBehaviour {
 		var myCeiling = RenderCenterWindow(c, title);
 		if (windowY.x == windowY.y) {
 			BackButton(myCeiling);
-			var buttonWidth = default(float);
+			var buttonWidth = 0f;
 			var k = 0;
 			for (i = 0; i < v.Length; i++)
 				if (!v[i].hide) {
@@ -1552,9 +1552,9 @@ public class Cont : MonoBehaviour {
 		// ne ends as the shortest time for any state with a positive drain rate to reach zero, given
 		// as current / rate. Example: current 7200 and coof 1 gives 7200 seconds.
 		if (v == 2) {
-			var n = default(float);
-			var ne = default(float);
-			var i = default(int);
+			var n = 0f;
+			var ne = 0f;
+			var i = 0;
 			for (i = 0; i < player.states.Length; i++) {
 				var rate = player.Rate(i);
 				if (rate > 0) {
@@ -1579,7 +1579,7 @@ public class Cont : MonoBehaviour {
 			SetPush((int)ne, Localization.GetText(101));
 			// Delivery reminders are sent only if they come before ne.
 			if (data.eat.order && data.eat.timer > 0 && data.eat.timer < ne)
-				SetPush((int)data.eat.timer, string.Format(Localization.GetText(108), Localization.GetText(shopComputer.co.actions[2].actions[data.cEat].nameNum).Split(" "[0])[0]));
+				SetPush((int)data.eat.timer, string.Format(Localization.GetText(108), Localization.GetText(shopComputer.co.actions[2].actions[data.cEat].nameNum).Split(' ')[0]));
 			for (i = 0; i < data.shop.Length; i++)
 				for (var p = 0; p < data.shop[i].items.Length; p++)
 					if (data.shop[i].items[p].order && data.shop[i].items[p].timer > 0 && data.shop[i].items[p].timer < ne)

@@ -45,6 +45,6 @@ public class Localization :  MonoBehaviour
 			else
 				saveName = "English";
 		currentFile = (TextAsset)Resources.Load(folder + "/" + saveName);
-		text = (currentFile.text.Split("\n"[0]));
+		text = currentFile.text.Split('\n');
 	}
 }
