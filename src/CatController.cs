@@ -33,7 +33,7 @@ public class CatController : MonoBehaviour
 				transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
 				// Faces left while moving toward smaller x and right when moving toward larger x,
 				// with no flip once x matches.
-				if (!(transform.position.x >= target.x))
+				if (transform.position.x < target.x)
 				{
 					Vector3 localScale = transform.localScale;
 					localScale.x = -0.75f;
@@ -62,15 +62,15 @@ public class CatController : MonoBehaviour
 			{
 				ClickTarget.objName = Cont.use.data.catName;
 				guiX.z = Mathf.Abs(Cont.use.player.transform.position.x - transform.position.x);
-				if (!(guiX.z >= 1.5f))
+				if (guiX.z < 1.5f)
 				{
-					if (!(Cont.use.player.transform.position.x >= transform.position.x))
+					if (Cont.use.player.transform.position.x < transform.position.x)
 					{
 						guiX.x = -(1.5f - guiX.z);
 					}
 					else
 					{
-						if (!(Cont.use.player.transform.position.x <= transform.position.x))
+						if (Cont.use.player.transform.position.x > transform.position.x)
 						{
 							guiX.x = 1.5f - guiX.z;
 						}
@@ -92,7 +92,7 @@ public class CatController : MonoBehaviour
 				StartCoroutine_Auto(SetAction(0, false));
 			}
 		}
-		if (!(Cont.use.player.transform.position.z >= transform.position.z))
+		if (Cont.use.player.transform.position.z < transform.position.z)
 		{
 			// Checks the current order first so the shift is applied once per crossing, not every
 			// frame.

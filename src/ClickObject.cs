@@ -154,7 +154,7 @@ public class ClickObject:MonoBehaviour {
 		// One row extra for the title; hidden entries are taken away below.
 		int actionCount=v.Length+1;
 		// Nothing is drawn when the 1.65-unit-wide window lies fully off screen.
-		if(!(Controller.cCurrect.x>=Screen.width) && !(Controller.cCurrect.x + Cont.guiUnit*1.65f<=0)){
+		if(Controller.cCurrect.x<Screen.width && Controller.cCurrect.x + Cont.guiUnit*1.65f>0){
 			for(int i=0;i<v.Length;i++){
 				if(v[i].hide){
 					actionCount--;

@@ -387,7 +387,7 @@ public class Player : MonoBehaviour
 		{
 			// Stepping one unit on z and x toward the target moves the player off a furniture spot
 			// before walking.
-			if(!(v.z <= transform.position.z))
+			if(v.z > transform.position.z)
 			{
 				Vector3 _a = transform.position; _a.z = transform.position.z+1; transform.position = _a;
 			}
@@ -396,7 +396,7 @@ public class Player : MonoBehaviour
 				Vector3 _a2 = transform.position; _a2.z = transform.position.z-1; transform.position = _a2;
 			}
 			
-			if(!(v.x <= transform.position.x))
+			if(v.x > transform.position.x)
 			{
 				Vector3 _a3 = transform.position; _a3.x = transform.position.x+1; transform.position = _a3;
 			}
@@ -412,7 +412,7 @@ public class Player : MonoBehaviour
 		if(guiStat && Controller.guiStat)
 		{
 			float _x = Controller.cCurrect.x+shX*Cont.guiUnit;
-			if(!(_x+Cont.guiUnit*1.6f <= 0) && !(_x >= Screen.width))
+			if(_x+Cont.guiUnit*1.6f > 0 && _x < Screen.width)
 			{
 				Controller.ResetGUIColor();
 				Controller.RenderWindow(new Vector2 (_x, Controller.cCurrect.y), new Vector2 (Cont.guiUnit*1.6f, Cont.guiUnit*(0.4f*(states.Length+1))),Controller.guiColor.a*0.8f,Controller.data.name);

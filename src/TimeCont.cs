@@ -70,14 +70,12 @@ public class TimeCont : MonoBehaviour
 	{
 		oldTime = new int[5];
 		string[] array = PlayerPrefs.GetString("date").Split(';');
-		int num = 0;
 		// Parses only when the split yields exactly six pieces, five numbers plus the empty tail
 		// left by the trailing ";" in SaveDate; a missing or malformed save leaves oldTime all
 		// zero and skips DateDiff.
-		while (num < oldTime.Length && (array.Length - 1) == oldTime.Length)
+		for (int i = 0; i < oldTime.Length && array.Length - 1 == oldTime.Length; i++)
 		{
-			oldTime[num] = Convert.ToInt32(array[num]);
-			num++;
+			oldTime[i] = Convert.ToInt32(array[i]);
 		}
 		if (array.Length - 1 == oldTime.Length)
 		{
